@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PathGeneration : MonoBehaviour {
+	public GameObject CurrentTile;
+	public bool NextTile;
+}

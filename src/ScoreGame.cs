@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScoreGame : MonoBehaviour {
+	public bool SaveMe;
+	public bool multiplier2;
+}
