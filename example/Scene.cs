@@ -34,9 +34,7 @@ public static class Scene
 		archer.transform.parent = horse.transform;
 		var script = horse.AddComponent<HorseScript>();
 		script.archer = archer;
-		script.SpeedSound = new AudioClip();
-		script.magnetsound = new AudioClip();
-		script.Multipliersound = new AudioClip();
+		script.SpeedSound = script.magnetsound = script.Multipliersound = new AudioClip();
 		magnetPoint = Make("magnet point", "Untagged", 0);
 		magnetPoint.AddComponent<MagnetpointScipt>();
 		runningSound = Make("running sound", "AudioHorseRunning", 0);
@@ -78,7 +76,6 @@ public static class Scene
 			("hurdle", () => horse.SendMessage("OnTriggerEnter", hurdle.collider)),
 			("revive", () => general.GetComponent<ScoreGame>().SaveMe = true),
 			("magnet", () => horse.SendMessage("OnTriggerEnter", GameObject.Find("Magnet").collider)),
-			("key", () => horse.SendMessage("OnTriggerEnter", GameObject.Find("SaveMe").collider)),
 			("pause", () => pause.SendMessage("PauseFunction")),
 		};
 		foreach (var (what, act) in steps)
@@ -87,7 +84,7 @@ public static class Scene
 			Engine.Step(0.5f);
 			Console.WriteLine($"{what}: grounded {rider.grounded}, collider y {horse.GetComponent<BoxCollider>().center.y}, "
 				+ $"running sound {runningSound.GetComponent<AudioSource>().isPlaying}, dead {script.Die}, magnet {script.magnet}, "
-				+ $"keys {PlayerPrefs.GetInt("keys")}, zombie {GameObject.Find("zombie") != null}, time scale {Time.timeScale}");
+				+ $"zombie {GameObject.Find("zombie") != null}, time scale {Time.timeScale}");
 		}
 	}
 }

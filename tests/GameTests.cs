@@ -2,20 +2,23 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // One class, so that the tests run one after another on the one scene.
 public class GameTests
 {
-	HorseScript horse => Scene.horse.GetComponent<HorseScript>();
-	player rider => Scene.spin.GetComponent<player>();
-	ZombieScript zombie => Scene.zombie.GetComponent<ZombieScript>();
-	AudioSource running => Scene.runningSound.GetComponent<AudioSource>();
-	AudioSource death => Scene.deathSound.GetComponent<AudioSource>();
+	HorseScript horseScript => horse.GetComponent<HorseScript>();
+	player rider => spin.GetComponent<player>();
+	ZombieScript zombieScript => zombie.GetComponent<ZombieScript>();
+	AudioSource running => runningSound.GetComponent<AudioSource>();
+	AudioSource death => deathSound.GetComponent<AudioSource>();
+	ScoreGame score => general.GetComponent<ScoreGame>();
+	Animation moves => zombie.animation;
 	StringWriter output = new StringWriter();
 
 	public GameTests()
 	{
-		Scene.Build();
+		Build();
 		Engine.Step(0.5f);
 		Console.SetOut(output);
 	}
@@ -26,7 +29,7 @@ public class GameTests
 	public void GemGroupGoesTwoSecondsAfterTheArcherComesNear()
 	{
 		Engine.Step(1);
-		Scene.gems.transform.position = new Vector3(0, 0, 4);
+		gems.transform.position = new Vector3(0, 0, 4);
 		Engine.Step(1);
 		Engine.Step(1.5f);
 		Assert.NotNull(GameObject.Find("gems"));
@@ -37,7 +40,7 @@ public class GameTests
 	[Fact]
 	public void JumpRaisesTheColliderForLongerAtLowSpeed()
 	{
-		var box = Scene.horse.GetComponent<BoxCollider>();
+		var box = horse.GetComponent<BoxCollider>();
 		running.Play();
 		rider.grounded = false;
 		Engine.Step(0.5f);
@@ -62,7 +65,7 @@ public class GameTests
 		{
 			rider.grounded = false;
 			running.Stop();
-			Scene.horse.SendMessage("OnCollisionEnter", new Collision { gameObject = Scene.Make(tag, tag, 0) });
+			horse.SendMessage("OnCollisionEnter", new Collision { gameObject = Make(tag, tag, 0) });
 			Assert.Equal(tag != "Hurdle", rider.grounded && running.isPlaying);
 		}
 	}
@@ -70,46 +73,46 @@ public class GameTests
 	[Fact]
 	public void HurdlesAndZombiesKillUnlessSpedUp()
 	{
-		Scene.spin.transform.position = new Vector3(0, 0, 3);
-		Hit(Scene.horse, Scene.hurdle);
-		Assert.True(horse.Die && death.isPlaying);
-		Assert.Equal(3, horse.SpinSceneposition.z);
-		Assert.Null(Scene.archer.transform.parent);
-		Assert.Equal(WrapMode.ClampForever, Scene.archer.animation["die2"].wrapMode);
-		Assert.True(Scene.archer.animation.IsPlaying("die2"));
-		Scene.spin.transform.position = new Vector3(0, 0, 5);
-		Hit(Scene.horse, Scene.hurdle);
-		Assert.Equal(3, horse.SpinSceneposition.z);
-		horse.Die = false;
-		Hit(Scene.horse, Scene.zombie);
-		Assert.True(horse.Die);
-		horse.Die = false;
-		horse.Headstart = true;
+		spin.transform.position = new Vector3(0, 0, 3);
+		Hit(horse, hurdle);
+		Assert.True(horseScript.Die && death.isPlaying);
+		Assert.Equal(3, horseScript.SpinSceneposition.z);
+		Assert.Null(archer.transform.parent);
+		Assert.Equal(WrapMode.ClampForever, archer.animation["die2"].wrapMode);
+		Assert.True(archer.animation.IsPlaying("die2"));
+		spin.transform.position = new Vector3(0, 0, 5);
+		Hit(horse, hurdle);
+		Assert.Equal(3, horseScript.SpinSceneposition.z);
+		horseScript.Die = false;
+		Hit(horse, zombie);
+		Assert.True(horseScript.Die);
+		horseScript.Die = false;
+		horseScript.Headstart = true;
 		Engine.Step(0.5f);
-		Hit(Scene.horse, Scene.hurdle);
-		Hit(Scene.horse, Scene.zombie);
-		Assert.False(horse.Die);
-		horse.speedup = false;
+		Hit(horse, hurdle);
+		Hit(horse, zombie);
+		Assert.False(horseScript.Die);
+		horseScript.speedup = false;
 		rider.speedupRelaxation = true;
-		Hit(Scene.horse, Scene.hurdle);
-		Hit(Scene.horse, Scene.zombie);
-		Assert.False(horse.Die);
+		Hit(horse, hurdle);
+		Hit(horse, zombie);
+		Assert.False(horseScript.Die);
 	}
 
 	[Fact]
 	public void SaveMeRevivesAtTheSpotAndClearsTheNeighbourhood()
 	{
-		var far = Scene.Make("far", "Zombie", 45);
+		var far = Make("far", "Zombie", 45);
 		far.AddComponent<BoxCollider>();
-		Hit(Scene.horse, Scene.hurdle);
-		Scene.spin.transform.position = new Vector3(0, 0, 9);
+		Hit(horse, hurdle);
+		spin.transform.position = new Vector3(0, 0, 9);
 		rider.ArcherDie = rider.enableHorse = true;
-		Scene.general.GetComponent<ScoreGame>().SaveMe = true;
+		score.SaveMe = true;
 		Engine.Step(0.5f);
-		Assert.False(Scene.hurdle.activeSelf || Scene.zombie.activeSelf);
+		Assert.False(hurdle.activeSelf || zombie.activeSelf);
 		Assert.True(far.activeSelf);
-		Assert.Equal(0, Scene.spin.transform.position.z);
-		Assert.False(rider.ArcherDie || rider.enableHorse || horse.Die || Scene.general.GetComponent<ScoreGame>().SaveMe);
+		Assert.Equal(0, spin.transform.position.z);
+		Assert.False(rider.ArcherDie || rider.enableHorse || horseScript.Die || score.SaveMe);
 	}
 
 	[Fact]
@@ -117,31 +120,31 @@ public class GameTests
 	{
 		var tags = new[] { "Magnet", "SaveMe", "Speedup", "Multiplier" };
 		foreach (var tag in tags)
-			Hit(Scene.horse, GameObject.Find(tag));
-		Hit(Scene.horse, Scene.Make("key", "SaveMe", 0));
+			Hit(horse, GameObject.Find(tag));
+		Hit(horse, Make("key", "SaveMe", 0));
 		Engine.Step(0.5f);
-		Assert.True(horse.magnet && horse.speedup && Scene.general.GetComponent<ScoreGame>().multiplier2);
+		Assert.True(horseScript.magnet && horseScript.speedup && score.multiplier2);
 		Assert.Equal(2, PlayerPrefs.GetInt("keys"));
 		Assert.All(tags, tag => Assert.Null(GameObject.Find(tag)));
 		Engine.Step(9.5f);
-		Assert.True(horse.magnet);
+		Assert.True(horseScript.magnet);
 		Engine.Step(0.5f);
-		Assert.False(horse.magnet);
+		Assert.False(horseScript.magnet);
 	}
 
 	[Fact]
 	public void MagnetPointSpeaksOnlyToBlueGems()
 	{
-		Hit(Scene.magnetPoint, Scene.hurdle);
-		Hit(Scene.magnetPoint, Scene.Make("gem", "BlueGem", 0));
+		Hit(magnetPoint, hurdle);
+		Hit(magnetPoint, Make("gem", "BlueGem", 0));
 		Assert.Equal("helllo" + Environment.NewLine, output.ToString());
 	}
 
 	[Fact]
 	public void PauseFreezesTimeAndShowsTheButton()
 	{
-		var screen = Scene.pause.GetComponent<PauseScript>();
-		Scene.pause.SendMessage("PauseFunction");
+		var screen = pause.GetComponent<PauseScript>();
+		pause.SendMessage("PauseFunction");
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(screen.GameControl.activeSelf);
 		Assert.True(screen.PauseButton.activeSelf);
@@ -161,10 +164,10 @@ public class GameTests
 	[Fact]
 	public void NextTileIsFlaggedNearTheCurrentTile()
 	{
-		var path = Scene.general.GetComponent<PathGeneration>();
+		var path = general.GetComponent<PathGeneration>();
 		Assert.True(path.NextTile);
 		path.NextTile = false;
-		path.CurrentTile = Scene.Make("far tile", "StraightTile", 150);
+		path.CurrentTile = Make("far tile", "StraightTile", 150);
 		Engine.Step(0.5f);
 		Assert.False(path.NextTile);
 	}
@@ -172,42 +175,42 @@ public class GameTests
 	[Fact]
 	public void ZombieWalksAndAttacksUnlessTheHorseIsSpedUp()
 	{
-		Assert.Equal(20, zombie.ZombieSpeed);
-		Assert.True(Scene.zombie.animation.IsPlaying("walk1"));
-		Scene.zombie.transform.position = new Vector3(0, 0, 4);
+		Assert.Equal(20, zombieScript.ZombieSpeed);
+		Assert.True(moves.IsPlaying("walk1"));
+		zombie.transform.position = new Vector3(0, 0, 4);
 		Engine.Step(0.1f);
-		Assert.True(Scene.zombie.animation.IsPlaying("attack2"));
-		Assert.Equal(2, Scene.zombie.transform.position.z, 3);
-		horse.speedup = true;
+		Assert.True(moves.IsPlaying("attack2"));
+		Assert.Equal(2, zombie.transform.position.z, 3);
+		horseScript.speedup = true;
 		Engine.Step(0.1f);
-		Assert.Equal(2, Scene.zombie.transform.position.z, 3);
+		Assert.Equal(2, zombie.transform.position.z, 3);
 	}
 
 	[Fact]
 	public void ZombieKillsTheRiderUnlessTheHorseIsSpedUp()
 	{
-		horse.speedup = true;
-		Hit(Scene.zombie, Scene.horse);
-		Assert.False(zombie.stop);
-		horse.speedup = false;
-		Hit(Scene.zombie, Scene.horse);
-		Assert.True(zombie.stop && rider.ArcherDie && death.isPlaying);
-		Assert.Null(Scene.archer.transform.parent);
-		Assert.True(Scene.archer.animation.IsPlaying("die2"));
+		horseScript.speedup = true;
+		Hit(zombie, horse);
+		Assert.False(zombieScript.stop);
+		horseScript.speedup = false;
+		Hit(zombie, horse);
+		Assert.True(zombieScript.stop && rider.ArcherDie && death.isPlaying);
+		Assert.Null(archer.transform.parent);
+		Assert.True(archer.animation.IsPlaying("die2"));
 		Engine.Step(1);
-		Assert.False(Scene.zombie.animation.IsPlaying("idlebreak"));
+		Assert.False(moves.IsPlaying("idlebreak"));
 		Engine.Step(0.5f);
-		Assert.True(Scene.zombie.animation.IsPlaying("idlebreak"));
+		Assert.True(moves.IsPlaying("idlebreak"));
 	}
 
 	[Fact]
 	public void ArrowKillsTheZombie()
 	{
-		Hit(Scene.zombie, Scene.Make("arrow", "Arrow", 20));
+		Hit(zombie, Make("arrow", "Arrow", 20));
 		Engine.Step(1);
-		Assert.True(zombie.stop);
-		Assert.Null(Scene.zombie.collider);
-		Assert.True(Scene.zombie.animation.IsPlaying("die"));
+		Assert.True(zombieScript.stop);
+		Assert.Null(zombie.collider);
+		Assert.True(moves.IsPlaying("die"));
 		Assert.Equal("zombie" + Environment.NewLine, output.ToString());
 		Assert.Null(GameObject.Find("arrow"));
 		Assert.NotNull(GameObject.Find("zombie"));
@@ -218,9 +221,9 @@ public class GameTests
 	[Fact]
 	public void ZombieLeftBehindIsRemoved()
 	{
-		Scene.zombie.transform.position = new Vector3(0, 0, -19);
+		zombie.transform.position = new Vector3(0, 0, -19);
 		Engine.Step(3);
-		Scene.zombie.transform.position = new Vector3(0, 0, -21);
+		zombie.transform.position = new Vector3(0, 0, -21);
 		Engine.Step(1);
 		Engine.Step(1.5f);
 		Assert.NotNull(GameObject.Find("zombie"));

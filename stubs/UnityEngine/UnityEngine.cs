@@ -23,7 +23,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform = new Transform();
 		public bool activeSelf { get; private set; } = true;
-		internal List<Component> components = new List<Component>();
+		internal List<Component> components = new();
 
 		public GameObject(string name)
 		{
@@ -72,7 +72,6 @@ namespace UnityEngine
 		Vector3 local, forward = new Vector3(0, 0, 1);
 		Transform up;
 
-		// A child keeps its offset from its parent, so it moves along with it.
 		public Vector3 position
 		{
 			get => up == null ? local : up.position + local;
@@ -85,11 +84,7 @@ namespace UnityEngine
 			set { var p = position; up = value; position = p; }
 		}
 
-		public void LookAt(Transform target)
-		{
-			var d = target.position - position;
-			forward = d * (1 / Vector3.Distance(target.position, position));
-		}
+		public void LookAt(Transform target) => forward = (target.position - position) * (1 / Vector3.Distance(target.position, position));
 
 		// Moves in the frame of the facing: z forward, x to its right, y up.
 		public void Translate(float x, float y, float z)
@@ -166,7 +161,7 @@ namespace UnityEngine
 	// Nothing is drawn: an animation only keeps its states and which one plays.
 	public class Animation : Behaviour
 	{
-		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		Dictionary<string, AnimationState> states = new();
 		string playing;
 
 		public AnimationState this[string name] => states.TryGetValue(name, out var s) ? s : states[name] = new AnimationState();
@@ -179,12 +174,7 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
+		public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
 		public static float Distance(Vector3 a, Vector3 b)
 		{
@@ -204,7 +194,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, int> ints = new Dictionary<string, int>();
+		static Dictionary<string, int> ints = new();
 		public static int GetInt(string key) => ints.GetValueOrDefault(key);
 		public static void SetInt(string key, int value) => ints[key] = value;
 		public static void DeleteAll() => ints.Clear();
@@ -220,8 +210,8 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		internal static List<GameObject> scene = new List<GameObject>();
-		internal static List<(double due, Action act)> later = new List<(double, Action)>();
+		internal static List<GameObject> scene = new();
+		internal static List<(double due, Action act)> later = new();
 		internal static double clock;
 
 		// One frame: Start before a script's first Update, then Update, then what falls due.
