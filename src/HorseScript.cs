@@ -15,6 +15,7 @@ public class HorseScript : MonoBehaviour
 		public bool Headstart;
 		public bool magnet;
 		bool magnettimer;
+		int magnetpickups;
 		ScoreGame Scoregems;
 		public Vector3 SpinSceneposition;
 
@@ -88,11 +89,13 @@ public class HorseScript : MonoBehaviour
 		IEnumerator WaitMagnet (float wait)
 		{
 			
-				// magnettimer is cleared at once, so each pickup starts one 10-second timer before
-				// magnet turns off.
+				// magnettimer is cleared at once, so each pickup starts one 10-second timer; only
+				// the latest pickup's timer turns magnet off.
 				magnettimer = false;					
+				int pickup = ++magnetpickups;
 				yield return new WaitForSeconds (wait);
-				magnet = false;
+				if (pickup == magnetpickups)
+						magnet = false;
 		}
 
 

@@ -128,7 +128,10 @@ public class GameTests
 		Assert.All(tags, tag => Assert.Null(GameObject.Find(tag)));
 		Engine.Step(9.5f);
 		Assert.True(horseScript.magnet);
+		Hit(horse, Make("magnet", "Magnet", 0));
 		Engine.Step(0.5f);
+		Assert.True(horseScript.magnet);
+		Engine.Step(10f);
 		Assert.False(horseScript.magnet);
 	}
 
