@@ -5,8 +5,8 @@ public class HorseScript : MonoBehaviour
 {
 
 		public bool Die;
-		private player obj;
-		private BoxCollider colliderr;
+		private player playerScript;
+		private BoxCollider boxCollider;
 		public Collider[] neighbourcol;
 		public GameObject archer;
 		public bool speedup;
@@ -14,7 +14,7 @@ public class HorseScript : MonoBehaviour
 		public bool magnet;
 		bool magnettimer;
 		int magnetpickups;
-		ScoreGame Scoregems;
+		ScoreGame scoreGame;
 		public Vector3 SpinSceneposition;
 
 		AudioSource HorseRunningSound;
@@ -28,9 +28,9 @@ public class HorseScript : MonoBehaviour
 				Die = false;
 		        HorseRunningSound = GameObject.FindGameObjectWithTag("AudioHorseRunning").GetComponent<AudioSource>();
 		        PlayerDeathSound = GameObject.FindGameObjectWithTag("AudioPlayerDeath").GetComponent<AudioSource>();
-				colliderr = gameObject.collider as BoxCollider;
-				obj = GameObject.Find ("spinScene").GetComponent<player> ();
-				Scoregems = GameObject.Find ("General Script").GetComponent<ScoreGame> ();
+				boxCollider = gameObject.collider as BoxCollider;
+				playerScript = GameObject.Find ("spinScene").GetComponent<player> ();
+				scoreGame = GameObject.Find ("General Script").GetComponent<ScoreGame> ();
 	}
 	
 	// Update is called once per frame
@@ -38,10 +38,10 @@ public class HorseScript : MonoBehaviour
 	{
 				// While airborne, the running sound stops and the collider is raised. A delayed
 				// reset lowers it again, after 0.8s above speed 30 or 1.2s otherwise.
-				if (!obj.grounded) {
+				if (!playerScript.grounded) {
 			            HorseRunningSound.Stop();
-						colliderr.center = new Vector3 (0, 3.8f, 0);
-						if (obj.speed > 30)
+						boxCollider.center = new Vector3 (0, 3.8f, 0);
+						if (playerScript.speed > 30)
 								StartCoroutine (colliderWait (.8f));
 						else
 								StartCoroutine (colliderWait (1.2f));
@@ -59,7 +59,7 @@ public class HorseScript : MonoBehaviour
 				// Revive runs only when dead and SaveMe is set. It disables hurdles and zombies
 				// within 40 units, restores the spot saved at death, and resets both flags so it
 				// runs once.
-				if (Die && Scoregems.SaveMe == true) {
+				if (Die && scoreGame.SaveMe == true) {
 						neighbourcol = Physics.OverlapSphere (archer.transform.position, 40f);
 						for(int i=0; i < neighbourcol.Length;i++){
 						if (neighbourcol [i].tag == "Hurdle")
@@ -67,11 +67,11 @@ public class HorseScript : MonoBehaviour
 						else if (neighbourcol[i].tag == "Zombie")
 							neighbourcol [i].gameObject.SetActive (false);
 						}
-						obj.transform.position = SpinSceneposition;
-						obj.ArcherDie = false;
-						obj.enableHorse = false;
+						playerScript.transform.position = SpinSceneposition;
+						playerScript.ArcherDie = false;
+						playerScript.enableHorse = false;
 						Die = false;
-						Scoregems.SaveMe = false;
+						scoreGame.SaveMe = false;
 				}
 				if(Die)
 					HorseRunningSound.Stop();
@@ -82,7 +82,7 @@ public class HorseScript : MonoBehaviour
 	IEnumerator colliderWait(float wait)
 		{
 				yield return new WaitForSeconds (wait);
-				colliderr.center = new Vector3 (0, 1.6f, 0);
+				boxCollider.center = new Vector3 (0, 1.6f, 0);
 		}
 		IEnumerator WaitMagnet (float wait)
 		{
@@ -105,20 +105,20 @@ public class HorseScript : MonoBehaviour
 				if (col.gameObject.tag == "StraightTile" || col.gameObject.tag=="CrossRoad" || col.gameObject.tag=="CorridorPiece") {
 		            if(!HorseRunningSound.isPlaying)
 	                   HorseRunningSound.Play();
-					obj.grounded = true;
+					playerScript.grounded = true;
 			    }
 		}
 	void OnTriggerEnter (Collider coll)
 		{
 
 
-				if (!speedup && !obj.speedupRelaxation) {
+				if (!speedup && !playerScript.speedupRelaxation) {
 						if (coll.gameObject.tag == "Hurdle") {
 								// Sound and revive spot are taken only on the first hurdle hit, so
 								// later contacts keep the original spot.
 								if (!Die) {
 					                     PlayerDeathSound.Play();
-										 SpinSceneposition = obj.transform.position;
+										 SpinSceneposition = playerScript.transform.position;
 								}
 								Die = true;
 								archer.transform.parent = null;
@@ -126,7 +126,7 @@ public class HorseScript : MonoBehaviour
 								archer.animation.Play ("die2");
 						}
 						if (coll.gameObject.tag == "Zombie") {
-								SpinSceneposition = obj.transform.position;
+								SpinSceneposition = playerScript.transform.position;
 								Die = true;
 				            }
 				}
@@ -151,7 +151,7 @@ public class HorseScript : MonoBehaviour
 				}
 				if (coll.gameObject.tag == "Multiplier") {
 						audio.PlayOneShot (Multipliersound);
-						Scoregems.multiplier2 = true;
+						scoreGame.multiplier2 = true;
 						Destroy (coll.gameObject);
 				
 				}
