@@ -57,9 +57,9 @@ public class ZombieScript : MonoBehaviour {
 
 		// Once 20 units behind the archer the zombie is off screen, so it is removed after 2
 		// seconds.
-		if (transform.gameObject.transform.position.z + 20 < archer.transform.position.z)
+		if (transform.position.z + 20 < archer.transform.position.z)
 		{
-			Destroy(transform.gameObject, 2f);
+			Destroy(gameObject, 2f);
 			
 		}
 	}
